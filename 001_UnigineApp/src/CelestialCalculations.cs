@@ -47,63 +47,50 @@ public class CelestialCalculations : Component
 	{
 		//trig
 		float Eccentric;
-		float ve, v, E1, func, dE;
+		float ve, v, E1, dE;
 
-		//determine sin end cos, return all values you need
-		E1 = lM.x;
-		// lM packs the starting anomaly in x, the mean value in y and eccentricity in z.
-		ve = lM.y;
-		Eccentric = lM.z;
-		v = 0;
+		// Universal time in hours from the callers' clock, and the day number: day 0.0 is 2000
+		// January 0.0 (integer division as in the day-number formula).
+		float ut = UT + dstOffset - tzOffset;
+		double d = 367 * y - 7 * (y + (m + 9) / 12) / 4 + 275 * m / 9 + D - 730530 + ut / 24.0;
+		day = (float)d;
 
-		//calculations
-		do
+		// Each element is packed as (value at the epoch, daily rate, sign of the rate).
+		float N = Rev((float)(lN.x + lN.z * lN.y * d));
+		float incl = (float)(li.x + li.z * li.y * d);
+		float w = Rev((float)(lw.x + lw.z * lw.y * d));
+		float a = (float)(la.x + la.z * la.y * d);
+		Eccentric = (float)(le.x + le.z * le.y * d);
+		ve = Rev((float)(lM.x + lM.z * lM.y * d));
+		ecl = 23.4393f - 3.563E-7f * day;
+
+		// Eccentric anomaly from Kepler's equation, iterated until the correction is small, at
+		// most 20 times.
+		E1 = ve + (180.0f / Unigine.Consts.PI) * Eccentric * Sind(ve) * (1.0f + Eccentric * Cosd(ve));
+		for (iteration = 0; iteration < 20; iteration++)
 		{
-			// The outer loop repeats until the correction dE falls below 1e-5 and the inner loop
-			// until func does; neither has an iteration cap.
-			float eCosE = Eccentric * Cosd(E1);
-			dE = (ve - E1 + li.x * Sind(E1)) / (1 - eCosE) * (180.0f / Unigine.Consts.PI);
-			v = 2.0f * Atand(MathLib.Sqrt((1.0f + Eccentric) / (1.0f - Eccentric)) * Tand(0.5f * E1));
+			dE = (E1 - (180.0f / Unigine.Consts.PI) * Eccentric * Sind(E1) - ve) / (1.0f - Eccentric * Cosd(E1));
+			E1 -= dE;
+			if (MathLib.Abs(dE) < 1.0E-4f) break;
+		}
 
-			do
-			{
-				// Below 1 the orbit is elliptic; 1 or more uses the hyperbolic form. At exactly 1,
-				// the Sqrt term above divides by zero.
-				if (Eccentric < 1.0f)   // Ellipse
-				{
-					E1 = ve + Eccentric * Unigine.Consts.PI * 2.0f / 360.0f * Sind(E1);
-				}
-				else   // Hyperbola && Parabola
-				{
-					E1 = ve - li.x * (Eccentric * MathLib.Sinh(E1) - E1) / (Eccentric * MathLib.Cosh(E1) - 1.0f);
-				}
+		// true anomaly and distance
+		float xOrbit = a * (Cosd(E1) - Eccentric);
+		float yOrbit = a * MathLib.Sqrt(1.0f - Eccentric * Eccentric) * Sind(E1);
+		v = Atan2d(yOrbit, xOrbit);
+		float dist = MathLib.Sqrt(xOrbit * xOrbit + yOrbit * yOrbit);
 
-				func = (Eccentric < 1.0f) ?
-					(ve - E1 + (360.0f / (2.0f * Unigine.Consts.PI) * Eccentric) * Sind(E1)) / (1.0f - Eccentric * Cosd(E1)) :
-					(ve - E1 + li.x * (Eccentric * MathLib.Sinh(E1) - E1)) / (Eccentric * MathLib.Cosh(E1) - 1.0f);
-			} while (MathLib.Abs(func) > 1.0E-5f);
-		} while (MathLib.Abs(dE) > 1.0E-5f);
-
-		float ehelp = MathLib.Asin(MathLib.Sin(la.y * (360.0f / (2.0f * Unigine.Consts.PI))) * Sind((v * li.z + li.y) - la.z));
+		// ecliptic position
+		float xh, yh, zh;
 
 		// Determine type for use
 		switch (type)
 		{
-			case 1: // Sun
-				// The result is in radians, whereas the default branch uses Asind and gives
-				// degrees.
-				altitude = MathLib.Asin(Sind(v + lN.x));
-				azimuth = MathLib.Lerp(lN.x + (v / 6) * MathLib.Sin(2 * (v + lN.x) * (Unigine.Consts.PI * 2.0f / 360.0f)) + 0.25f,
-						  	  		   lN.x + v * (Cosd(v) / 2.1f) + 0.01f, MathLib.Lerp(lM.x, solarMean.y, 0.3f));
-				// Changes the shared day field on every sun or moon call, so repeated calls give
-				// different values.
-				day = (day - 0.5f) / 15.0f;
-				return new vec2(azimuth, altitude);
-
-			case 2: // Moon
-				day = (day - 0.5f) / 15.0f;
-				return new vec2(MathLib.Atan2(Cosd(la.y) * Sind((v + li.y) - la.z), Sind(la.y) * Cosd(ehelp) - Cosd(la.y) * Sind(ehelp) * Sind((v + li.y) - la.z)),
-							    MathLib.Asin(Cosd(la.y) * Cosd((v + li.y) - la.z) * Cosd(lN.y) + Sind(la.y) * Sind(lN.y)));
+			case 1: // Moon
+				xh = dist * (Cosd(N) * Cosd(v + w) - Sind(N) * Sind(v + w) * Cosd(incl));
+				yh = dist * (Sind(N) * Cosd(v + w) + Cosd(N) * Sind(v + w) * Cosd(incl));
+				zh = dist * Sind(v + w) * Sind(incl);
+				break;
 
 			case 3: // Mars, Jupiter, Neptune
 				float r = li.x * (1 - Eccentric * Cosd(E1));
@@ -124,13 +111,36 @@ public class CelestialCalculations : Component
 				float lambdaMercury = vlong5 + li.y;
 				return new vec2(lambdaMercury - li.z, r5);
 
-			default: // sun
-				altitude = Asind(Sind(v + lN.x));
-				azimuth = MathLib.Lerp(lN.x + (v / 6) * Sind(2 * (v + lN.x)),
-							   lN.x + v * (Cosd(v) / 2.1f), MathLib.Lerp(lM.x, solarMean.y, 0.3f));
-				day = (day - 0.5f) / 15.0f;
-				return new vec2(azimuth, altitude);
+			default: // sun (ecliptic longitude v + w)
+				xh = dist * Cosd(v + w);
+				yh = dist * Sind(v + w);
+				zh = 0f;
+				break;
 		}
+
+		// ecliptic to equatorial: right ascension and declination
+		float xe = xh;
+		float ye = yh * Cosd(ecl) - zh * Sind(ecl);
+		float ze = yh * Sind(ecl) + zh * Cosd(ecl);
+		float ra = Atan2d(ye, xe);
+		float dec = Atan2d(ze, MathLib.Sqrt(xe * xe + ye * ye));
+
+		// local sidereal time from the sun's mean longitude (its M plus its perihelion) plus 180
+		// degrees, the universal time and the longitude; then the hour angle
+		float solarM = (float)(solarMean.x + solarMean.z * solarMean.y * d);
+		float sidereal = Rev(solarM + 282.9404f + 4.70935E-5f * day + 180.0f + ut * 15.0f + local_longitude);
+		float hourAngle = sidereal - ra;
+
+		// horizontal coordinates for the latitude
+		float x = Cosd(hourAngle) * Cosd(dec);
+		float yy = Sind(hourAngle) * Cosd(dec);
+		float z = Sind(dec);
+		float xhor = x * Sind(local_latitude) - z * Cosd(local_latitude);
+		float zhor = x * Cosd(local_latitude) + z * Sind(local_latitude);
+
+		azimuth = Rev(Atan2d(yy, xhor) + 180.0f);
+		altitude = Asind(zhor);
+		return new vec2(altitude, azimuth);
 	}
 
 	// generic convenience functions for sin/cos/tan and arc versions

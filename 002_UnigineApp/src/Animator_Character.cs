@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Unigine;
 
 [Component(PropertyGuid = "aa34250cdd0e77527546c2b41bea5f7394fb8650")]
-public class Animator_Character : Component
+public partial class Animator_Character : Component
 {	
 	#region Parameters & Variables
 	
@@ -245,8 +245,8 @@ public class Animator_Character : Component
 
 	#endregion
 
-	private float speedSmoothTime;
-	private float useSpeedSmoothTime;
+	private float speedSmoothTime = 0.35f;
+	private float useSpeedSmoothTime = 0.35f;
 	private float speedSmoothVelocity;
 
 	[HideInEditor]
@@ -333,6 +333,11 @@ public class Animator_Character : Component
 	
 	#region Class Functions
 
+	private void Init()
+	{
+		controller = ComponentSystem.FindComponentInWorld<Controller_Master>();
+	}
+
 	#region Animation & Model Functions
 
 	/// <summary>
@@ -380,13 +385,13 @@ public class Animator_Character : Component
 	/// </summary>
 	public float CalculateMovementSpeed()
 	{
-		if( !isUsingAIControl )
+		if( !useAIControl )
 		{
 			tgtCalcMoveSpeed = 0f;
 
-			if( !isUsingAIControl )
+			if( !useAIControl )
 			{ //only use controller input is no AI control is activated
-				if( controller.controllerType == Controller_Master.ControllerMode.Game ) { }
+				if( controller.controllerType == Controller_Master.ControllerMode.Player ) { }
 			}
 			
 			if( moving )
@@ -405,7 +410,7 @@ public class Animator_Character : Component
 			// Turbo multiplies the target speed, for example walking at 3 with turbo 10 gives 30.
 			tgtCalcMoveSpeed *= useTurboSpeed;
 		}
-		else if( isUsingAIControl )
+		else if( useAIControl )
 		{
 			if( ai_movement == true )
 			{

@@ -64,8 +64,8 @@ public class EnvironmentModule : Component
 		timeOfDay = (currentHour * 3600f + currentMinute * 60f + currentSecond) / (float)86400f;
 
 		float monthAmount = GetMonthAmount(currentMonth);
-		// Year fraction from days before the month plus the day: 1 October gives (245 + 31 + 1) /
-		// 365.25, about 0.758.
+		// Year fraction from days before the month plus the day: 1 October 2023 gives (245 + 28 +
+		// 1) / 365.25, about 0.750.
 		timeOfYear = (monthAmount + currentDay) / 365.25f;
 	}
 
@@ -124,7 +124,7 @@ public class EnvironmentModule : Component
 			cameraPosition = controller.useCamera.WorldPosition;
 			playerPosition = controller.playerCharacter.WorldPosition;
 
-			if (controller.controllerType == Controller_Master.ControllerMode.Play)
+			if (controller.controllerType == Controller_Master.ControllerMode.Player)
 			{
 				giPosition = playerPosition;
 				giPosition.z = playerPosition.z + 16.5;
@@ -341,9 +341,8 @@ public class EnvironmentModule : Component
 		// Month 1, and any value outside 1 to 12, leaves the offset at 0.
 		float amount = 0f;
 
-		// Uses the length of currentMonth rather than the month passed in, so the offset depends
-		// on the current month.
-		float dayMultiplier = CaclulateDayMultiplier(currentMonth, currentYear);
+		// The offsets below leave out February, whose length in currentYear is added to them.
+		float dayMultiplier = CaclulateDayMultiplier(2, currentYear);
 
 		if (month == 2)
 			amount = 31f + 0f;
@@ -385,7 +384,7 @@ public class EnvironmentModule : Component
 	{
 		float dayMultiplier = 31f + 0f;
 
-		if (month == 4 || month == 5 || month == 9 || month == 11)
+		if (month == 4 || month == 6 || month == 9 || month == 11)
 		{
 			dayMultiplier = 30f + 0f;
 		}
@@ -493,9 +492,9 @@ public class EnvironmentModule : Component
 
 				sunCoords.x = MathLib.Clamp(sunCoords.x, -90f, 90f);
 
-				// Rotate adds to the current rotation, so each test step builds on the previous
-				// rotations of riseNode.
-				riseNode.Rotate(new vec3(sunCoords.x, sunCoords.y, 0));
+				// Sets the rotation as Update does for the sun node, so each test step checks the
+				// sun at that time alone.
+				riseNode.SetRotation(new quat(MathLib.ComposeRotationXZY(new vec3(0, 90f - sunCoords.x, -sunCoords.y + 180f))));
 
 				float angleCheck = 90f - MathLib.Clamp(MathLib.Angle(-riseNode.GetWorldDirection(MathLib.AXIS.NZ), vec3.UP), 0f, 90f);
 
@@ -541,7 +540,7 @@ public class EnvironmentModule : Component
 
 				sunCoords.x = MathLib.Clamp(sunCoords.x, -90f, 90f);
 
-				riseNode.Rotate(new vec3(sunCoords.x, sunCoords.y, 0));
+				riseNode.SetRotation(new quat(MathLib.ComposeRotationXZY(new vec3(0, 90f - sunCoords.x, -sunCoords.y + 180f))));
 
 				float angleCheck = 90f - MathLib.Clamp(MathLib.Angle(-riseNode.GetWorldDirection(MathLib.AXIS.NZ), vec3.UP), 0f, 90f);
 

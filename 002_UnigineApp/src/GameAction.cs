@@ -13,7 +13,7 @@ public class GameAction : Component
 	}
 
 	[Parameter(Title = "Start Open/Close" )]
-	public bool startAction = true;
+	public bool startAction = false;
 	
 	
 	[Parameter(Title = "Default Action", Tooltip = "Action command when used" )]

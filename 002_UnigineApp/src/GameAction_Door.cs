@@ -10,11 +10,11 @@ public class GameAction_Door : Component
 	}
 
 	[Parameter(Title = "Start Open/Close" )]
-	public bool startAction = true;
+	public bool startAction = false;
 	
 	
 	[Parameter(Title = "Door action", Tooltip = "if it swings or slides open/closed" )]
-	public DoorType doorAction = DoorType.swinging;
+	public DoorType doorAction = DoorType.sliding;
 	
 	public bool isOpen = false;
 

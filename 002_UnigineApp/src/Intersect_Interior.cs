@@ -46,7 +46,7 @@ public class Intersect_Interior : Component
 		
 		if(occlusionNode != null)
 		{
-			occlusionNode.SetEnabled(true);
+			occlusionNode.SetEnabled(true, 0);
 		}
 		
 		voxelStrength = 1.0f;
@@ -66,7 +66,7 @@ public class Intersect_Interior : Component
 		
 		if(occlusionNode != null)
 		{
-			occlusionNode.SetMaterialParameterFloat("volume_density", voxelStrength);
+			occlusionNode.SetMaterialParameterFloat("volume_density", voxelStrength, 0);
 		}
 	}
 	
@@ -86,6 +86,7 @@ public class Intersect_Interior : Component
 			// Trigger_Exit removes the same entries.
 			characterAnim.interiorObjects.Add(node);
 			characterAnim.interiors.Add(GetComponent<Intersect_Interior>(node, true));
+			characterAnim.isInInterior = characterAnim.interiorObjects.Count > 0;
 		}
 	}
 
@@ -99,6 +100,7 @@ public class Intersect_Interior : Component
 		{
 			characterAnim.interiorObjects.Remove(node);
 			characterAnim.interiors.Remove(GetComponent<Intersect_Interior>(node, true));
+			characterAnim.isInInterior = characterAnim.interiorObjects.Count > 0;
 		}
 	}
 	

@@ -310,9 +310,12 @@ public class JapaneseDateModule : Component
 
 		vec3 moonV = new vec3(0, 90f - moon.x, -moon.y + 180f);
 		
-		// A smaller angle means the sun and moon are closer together in the sky. A local minimum
-		// of this angle marks a new moon.
-		return MathLib.Angle(sunV, moonV);
+		// The triplets are rotations, as EnvironmentModule turns the sun node with them: the angle
+		// is measured between the directions of their Z axes. A smaller angle means the sun and
+		// moon are closer together in the sky; a local minimum of it marks a new moon.
+		vec3 sunDir = new quat(MathLib.ComposeRotationXZY(sunV)) * vec3.UP;
+		vec3 moonDir = new quat(MathLib.ComposeRotationXZY(moonV)) * vec3.UP;
+		return MathLib.Angle(sunDir, moonDir);
 	}
 
 	List<vec2> CalculateNewMoons(int year)

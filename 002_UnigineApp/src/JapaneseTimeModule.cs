@@ -105,8 +105,9 @@ public class JapaneseTimeModule : Component
 				if(currentTimeValue < adjSunriseTimeVal)
 				{
 					// After midnight, the night remap adds the part of the night already spent
-					// before midnight, so it keeps rising from the sunset branch.
-					nightRemapValue = ((currentTimeValue / nightLength) + ((1f - adjSunsetTimeVal) / ((1f - adjSunsetTimeVal) + sunriseTimeVal))).Saturate();		
+					// before midnight, so it keeps rising from the sunset branch over the same
+					// night length.
+					nightRemapValue = ((currentTimeValue / nightLength) + ((1f - adjSunsetTimeVal) / ((1f - adjSunsetTimeVal) + adjSunriseTimeVal))).Saturate();		
 				}
 
 				currentBellIndex = (int)(nightRemapValue / 0.16666f).Floor();

@@ -90,18 +90,18 @@ public class Soundscape_Controller : Component
             trackObject = controller.playerCharacter;
             audioRefPoint = controller.useCamera;
             
-            // Acts only on a change between Menu and Menu_Off. Any other mode change is recorded
+            // Acts only on a change between Menu and Player. Any other mode change is recorded
             // but leaves enableSounds as it is.
             if (savedMenuState != controller.controllerType)
             {
-                if (controller.controllerType == Controller_Master.ControllerMode.Menu_Off &&
+                if (controller.controllerType == Controller_Master.ControllerMode.Player &&
                     savedMenuState == Controller_Master.ControllerMode.Menu)
                 {
                     enableSounds = true;
                 }
 
                 if (controller.controllerType == Controller_Master.ControllerMode.Menu &&
-                    savedMenuState == Controller_Master.ControllerMode.Menu_Off)
+                    savedMenuState == Controller_Master.ControllerMode.Player)
                 {
                     enableSounds = false;
                 }
@@ -117,10 +117,9 @@ public class Soundscape_Controller : Component
         // ====================
         if (useWindSpeed)
         {
-            // Speed is the distance moved since the last frame divided by a fixed step of 1/60 s.
-            // At other frame rates it is scaled wrong, and the first frame measures from the
-            // origin.
-            float tempSpeed = (float)MathLib.Distance(currTrackPosition, trackPosition) / 0.01666f;
+            // Speed is the distance moved since the last frame divided by the frame time; the first
+            // frame measures from the origin.
+            float tempSpeed = (float)MathLib.Distance(currTrackPosition, trackPosition) / Game.IFps;
             // Smoothed over 0.125 s so single-frame spikes do not make the noise layer jump.
             currentSpeed = MathLib.SmoothDamp(currentSpeed, tempSpeed, ref currentSpeedTimer, 0.125f, Game.IFps);
         }
@@ -147,13 +146,13 @@ public class Soundscape_Controller : Component
                 CalculateAverageHeight();
             }
 
-            // Without the terrain average, absolute height is used, so the height thresholds then
-            // mean world height.
-            heightDifferential = (float)trackPosition.y - avgHeight;
+            // Height is z, as the ground rays give it. Without the terrain average, absolute height
+            // is used, so the height thresholds then mean world height.
+            heightDifferential = (float)trackPosition.z - avgHeight;
         }
         else
         {
-            heightDifferential = (float)trackPosition.y;
+            heightDifferential = (float)trackPosition.z;
         }
 
         // Fading is held for the first 5 s. Until then fadeAdjust stays 0 and all layers are at

@@ -116,19 +116,19 @@ public class UI_Master : Component
 			
 			
 			
-			// Sounds play only on Menu and Game changes; other mode changes just update the saved
+			// Sounds play only on Menu and Player changes; other mode changes just update the saved
 			// state.
 			if( savedMenuState != controller.controllerType )
 			{
 
-				if( controller.controllerType == Controller_Master.ControllerMode.Game &&
+				if( controller.controllerType == Controller_Master.ControllerMode.Player &&
 					savedMenuState == Controller_Master.ControllerMode.Menu )
 				{
 					PlayUiAudio( audioclip_drumHit, 1f, false );
 				}
 				
 				if( controller.controllerType == Controller_Master.ControllerMode.Menu &&
-					savedMenuState == Controller_Master.ControllerMode.Game )
+					savedMenuState == Controller_Master.ControllerMode.Player )
 				{
 					PlayUiAudio( audioclip_woodHit, 1f, false );
 				}

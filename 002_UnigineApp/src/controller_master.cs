@@ -1,6 +1,5 @@
 using Unigine;
 using System;
-using System.ComponentModel;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 

@@ -103,6 +103,19 @@ public partial class Character_Object : Component
 		}
 	}
 	
+	/// <summary>
+	/// Shows or hides every equipped geometry as objectEnabled says, and records the state applied.
+	/// </summary>
+	void EnableObject()
+	{
+		for(int p = 0; p < geometryObjects.Length; p++)
+		{
+			geometryObjects[p].equippedGeometry.Enabled = objectEnabled;
+		}
+		
+		setEnabled = objectEnabled;
+	}
+	
 	void AttachToBone()
 	{
 		

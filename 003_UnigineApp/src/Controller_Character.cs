@@ -2,7 +2,7 @@ using System.Linq;
 using Unigine;
 
 [Component(PropertyGuid = "2704fd4ca117a13cf27f62f413ee965ffcd0ba90")]
-public class Controller_Character : Component
+public partial class Controller_Character : Component
 {
 	#region //Variables
 	

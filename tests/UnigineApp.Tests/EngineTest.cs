@@ -1,0 +1,57 @@
+using System;
+using System.Reflection;
+using Unigine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: each builds a small world, steps the stand-in engine's frames, and the engine
+/// is shut down (its world cleared) after the test.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+	public void Dispose() { Engine.Shutdown(); }
+
+	protected static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++) Engine.Update();
+	}
+
+	protected static T Add<T>(Node node) where T : Component, new()
+	{
+		return ComponentSystem.AddComponent<T>(node);
+	}
+
+	protected static T Make<T>(string name, Node parent = null) where T : Node, new()
+	{
+		return new T { Name = name, Parent = parent };
+	}
+
+	protected static object Private(object target, string field)
+	{
+		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+	}
+
+	protected static void Key(Input.KEY key, bool pressed) { Input.SetKey(key, pressed); }
+
+	/// <summary>Runs the game's own Main, the assembly's entry point.</summary>
+	protected static void RunMain()
+	{
+		typeof(EnvironmentModule).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+	}
+
+	/// <summary>A component that ends the engine loop after a number of frames.</summary>
+	public class Quitter : Component
+	{
+		public int frames;
+		public int inits, updates;
+
+		void Init() { inits++; }
+
+		void Update()
+		{
+			if (++updates >= frames) Engine.Quit();
+		}
+	}
+}
