@@ -204,6 +204,10 @@ public class EnvironmentModule : Component
 			// 0.5104 of a day is 12.25 hours, giving 12:15.
 			currentMinute = (int)MathLib.Floor((timeOfDay * 24f - MathLib.Floor(timeOfDay * 24f)) * 60f);
 			currentSecond = (int)(((timeOfDay * 24f - MathLib.Floor(timeOfDay * 24f)) * 60f - currentMinute) * 60f);
+
+			// Fields derived here are no edit: recorded now, they do not cut timeOfDay back to
+			// whole seconds below.
+			setHour = currentHour; setMinute = currentMinute; setSecond = currentSecond;
 		}
 
 		if (setHour != currentHour || setMinute != currentMinute || setSecond != currentSecond)

@@ -41,6 +41,36 @@ public abstract class EngineTest : IDisposable
 		typeof(EnvironmentModule).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
 	}
 
+	/// <summary>
+	/// The environment's world: EnvironmentModule and CelestialCalculations on one node, sun and
+	/// moon lights with post materials and GI probes, a Controller_Master with camera and player.
+	/// </summary>
+	protected class EnvironmentWorld
+	{
+		public readonly NodeDummy player = Make<NodeDummy>("player");
+		public readonly Player camera = Make<Player>("camera");
+		public readonly Controller_Master master;
+		public readonly EnvironmentModule env;
+		public readonly Material postEnv = new Material(), postFX = new Material();
+
+		public EnvironmentWorld()
+		{
+			master = Add<Controller_Master>(Make<NodeDummy>("master"));
+			master.useCamera = camera;
+			master.playerCharacter = player;
+
+			NodeDummy envNode = Make<NodeDummy>("environment");
+			env = Add<EnvironmentModule>(envNode);
+			Add<CelestialCalculations>(envNode);
+			env.sunObject = Make<LightWorld>("sun");
+			env.moonObject = Make<LightWorld>("moon");
+			env.postEnvMaterial = postEnv;
+			env.postFXMaterial = postFX;
+			env.giProbe = Make<NodeDummy>("gi");
+			env.giProbeSpecular = Make<NodeDummy>("giSpecular");
+		}
+	}
+
 	/// <summary>A component that ends the engine loop after a number of frames.</summary>
 	public class Quitter : Component
 	{
