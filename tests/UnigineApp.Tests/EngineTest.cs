@@ -76,6 +76,7 @@ public abstract class EngineTest : IDisposable
 	{
 		public int frames;
 		public int inits, updates;
+		public Action shutdown;
 
 		void Init() { inits++; }
 
@@ -83,5 +84,42 @@ public abstract class EngineTest : IDisposable
 		{
 			if (++updates >= frames) Engine.Quit();
 		}
+
+		void Shutdown() { shutdown?.Invoke(); }
+	}
+
+	/// <summary>
+	/// The master node as the game joins it: Controller_Master with Controller_Input,
+	/// Controller_Character and Controller_Editor, a camera Player and a player character.
+	/// </summary>
+	protected class MasterWorld
+	{
+		public readonly Player camera = Make<Player>("camera");
+		public readonly Node player;
+		public readonly Controller_Master master;
+		public readonly Controller_Character character;
+		public readonly Controller_Editor editor;
+
+		public MasterWorld(Node player = null)
+		{
+			this.player = player ?? Make<NodeDummy>("player");
+			Node node = Make<NodeDummy>("master");
+			master = Add<Controller_Master>(node);
+			Add<Controller_Input>(node);
+			character = Add<Controller_Character>(node);
+			editor = Add<Controller_Editor>(node);
+			master.useCamera = camera;
+			master.playerCharacter = this.player;
+			Game.Player = camera;
+		}
+	}
+
+	/// <summary>Presses a key for one frame and releases it on the next.</summary>
+	protected static void Tap(Input.KEY key)
+	{
+		Key(key, true);
+		Frames(1);
+		Key(key, false);
+		Frames(1);
 	}
 }
