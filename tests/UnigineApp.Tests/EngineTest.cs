@@ -47,17 +47,18 @@ public abstract class EngineTest : IDisposable
 	/// </summary>
 	protected class EnvironmentWorld
 	{
-		public readonly NodeDummy player = Make<NodeDummy>("player");
+		public readonly Node player;
 		public readonly Player camera = Make<Player>("camera");
 		public readonly Controller_Master master;
 		public readonly EnvironmentModule env;
 		public readonly Material postEnv = new Material(), postFX = new Material();
 
-		public EnvironmentWorld()
+		public EnvironmentWorld(Node player = null)
 		{
+			this.player = player ?? Make<NodeDummy>("player");
 			master = Add<Controller_Master>(Make<NodeDummy>("master"));
 			master.useCamera = camera;
-			master.playerCharacter = player;
+			master.playerCharacter = this.player;
 
 			NodeDummy envNode = Make<NodeDummy>("environment");
 			env = Add<EnvironmentModule>(envNode);
