@@ -10,12 +10,6 @@ namespace Unigine
 		public static readonly vec2 ZERO = new vec2(0f, 0f);
 		public static readonly vec2 ONE = new vec2(1f, 1f);
 		public vec2(float x, float y) { this.x = x; this.y = y; }
-		public float this[int i]
-		{
-			get { return i == 0 ? x : y; }
-			set { if (i == 0) x = value; else y = value; }
-		}
-		public float length() { return MathF.Sqrt(x * x + y * y); }
 	}
 
 	public struct vec3

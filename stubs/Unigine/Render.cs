@@ -76,11 +76,11 @@ namespace Unigine
 	{
 		readonly Dictionary<int, Texture> colorTextures = new Dictionary<int, Texture>();
 
-		public bool IsEnabled { get; private set; }
 		public void BindColorTexture(int slot, Texture texture) { colorTextures[slot] = texture; }
 		public void UnbindColorTextures() { colorTextures.Clear(); }
-		public void Enable() { IsEnabled = true; }
-		public void Disable() { IsEnabled = false; }
+		/// <summary>Nothing is drawn, so enabling the target changes nothing.</summary>
+		public void Enable() { }
+		public void Disable() { }
 	}
 
 	public static class Render
