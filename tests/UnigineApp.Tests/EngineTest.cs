@@ -77,12 +77,13 @@ public abstract class EngineTest : IDisposable
 	{
 		public int frames;
 		public int inits, updates;
-		public Action shutdown;
+		public Action update, shutdown;
 
 		void Init() { inits++; }
 
 		void Update()
 		{
+			update?.Invoke();
 			if (++updates >= frames) Engine.Quit();
 		}
 

@@ -27,26 +27,14 @@ public class UiTests : EngineTest
 		int duringGame = -1, atShutdown = -1;
 		Quitter quitter = Add<Quitter>(Make<NodeDummy>("quitter"));
 		quitter.frames = 3;
+		quitter.update = () => duringGame = Unigine.Console.GetInt("show_fps");
 		quitter.shutdown = () => atShutdown = Unigine.Console.GetInt("show_fps");
 		ui.showFps = true;
 
-		RunMainWith(() => duringGame = Unigine.Console.GetInt("show_fps"));
+		RunMain();
 
 		Assert.Equal(1, duringGame);
 		Assert.Equal(7, atShutdown);
-	}
-
-	/// <summary>Runs Main; a last component reads the state on the last frame.</summary>
-	static void RunMainWith(System.Action lastFrame)
-	{
-		Add<LastFrame>(Make<NodeDummy>("lastFrame")).read = lastFrame;
-		RunMain();
-	}
-
-	public class LastFrame : Component
-	{
-		public System.Action read;
-		void Update() { read(); }
 	}
 
 	[Fact]
