@@ -57,9 +57,13 @@ namespace Unigine
 				?? (includeChildren ? components.Where(c => Component.IsUnder(c.node, node)).OfType<T>().FirstOrDefault() : null);
 		}
 
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
 		static void Call(Component c, string name)
 		{
-			MethodInfo m = c.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+			(Type, string) key = (c.GetType(), name);
+			if (!methods.TryGetValue(key, out MethodInfo m))
+				methods[key] = m = key.Item1.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
 			try { m?.Invoke(c, null); }
 			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		}
