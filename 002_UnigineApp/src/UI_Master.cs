@@ -144,8 +144,8 @@ public class UI_Master : Component
 	{
 		if( uiSoundSources == null || uiSoundSources.Length == 0 ) { return; }
 		
-		// Wraps the pool index; a null slot is skipped without advancing, so later calls keep
-		// hitting that null slot.
+		// Wraps the pool index; a null slot plays nothing, and the index still moves on so later
+		// calls reach the other sources.
 		if( currSoundIdx >= uiSoundSources.Length ) { currSoundIdx = 0; }
 
 		if( uiSoundSources[currSoundIdx] != null )
@@ -154,9 +154,9 @@ public class UI_Master : Component
 			uiSoundSources[currSoundIdx].Gain = gain;
 			uiSoundSources[currSoundIdx].Loop = isLooping ? 1 : 0;
 			uiSoundSources[currSoundIdx].Play();
-			
-			currSoundIdx ++;
 		}
+
+		currSoundIdx ++;
 	}
 
 	void Shutdown()

@@ -64,16 +64,23 @@ public class UiTests : EngineTest
 		Assert.InRange(postFX.GetParameterFloat("FadeStrength"), 0.7f, 0.8f);
 	}
 
-	[Fact]
-	public void ModeChangesPlayUiSoundsInTurnAndTheSoundFollowsTheCamera()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ModeChangesPlayUiSoundsInTurnAndTheSoundFollowsTheCamera(bool emptyMiddleSlot)
 	{
+		// An empty middle slot plays nothing and is passed over: the third change reaches the last source.
+		if (emptyMiddleSlot) ui.uiSoundSources = new[] { sources[0], null, sources[1] };
 		world.camera.WorldPosition = new dvec3(3, 4, 5);
 		Frames(1);
 		Tap(KEY.ESC);
 		Assert.Equal(("wood.wav", true), (sources[0].SampleName, sources[0].IsPlaying));
 
 		Tap(KEY.ESC);
-		Assert.Equal(("drum.wav", true), (sources[1].SampleName, sources[1].IsPlaying));
+		Assert.Equal(emptyMiddleSlot ? ("", false) : ("drum.wav", true), (sources[1].SampleName, sources[1].IsPlaying));
 		Assert.Equal(new dvec3(3, 4, 5), ui.soundObject.WorldPosition);
+
+		Tap(KEY.ESC);
+		Assert.Equal(emptyMiddleSlot ? "wood.wav" : "drum.wav", sources[1].SampleName);
 	}
 }
