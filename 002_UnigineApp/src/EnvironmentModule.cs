@@ -174,6 +174,14 @@ public class EnvironmentModule : Component
 		// Sun elevation in degrees: 0 at the horizon, positive above it, negative below.
 		daylightAngle = MathLib.Angle(-sunDir, new vec3(0, 0, 1)) - 90f;
 
+		if (setHour != currentHour || setMinute != currentMinute || setSecond != currentSecond)
+		{
+			// A changed hour, minute or second field feeds back into timeOfDay before the clock
+			// advances, so either side can be edited; the typed clock is kept as it stands.
+			timeOfDay = (currentHour * 3600f + currentMinute * 60f + currentSecond) / 86400f;
+			setTimeOfDay = timeOfDay;
+		}
+
 		if (autoTime)
 		{
 			float timeCompressionValue = (timeCompression * timeCurves.Evaluate(timeOfDay));
@@ -186,6 +194,13 @@ public class EnvironmentModule : Component
 			{
 				// Added once per day rollover; 1 / 365.25 is about 0.0027378.
 				timeOfYear += 0.002737851f; //incomplete year
+
+				// The day after 31 December is 1 January of the next year.
+				if (MathLib.Round(timeOfYear * 365.25f) > GetMonthAmount(12) + 31f)
+				{
+					currentYear++;
+					timeOfYear = 1f / 365.25f;
+				}
 			}
 		}
 
@@ -204,17 +219,6 @@ public class EnvironmentModule : Component
 			// 0.5104 of a day is 12.25 hours, giving 12:15.
 			currentMinute = (int)MathLib.Floor((timeOfDay * 24f - MathLib.Floor(timeOfDay * 24f)) * 60f);
 			currentSecond = (int)(((timeOfDay * 24f - MathLib.Floor(timeOfDay * 24f)) * 60f - currentMinute) * 60f);
-
-			// Fields derived here are no edit: recorded now, they do not cut timeOfDay back to
-			// whole seconds below.
-			setHour = currentHour; setMinute = currentMinute; setSecond = currentSecond;
-		}
-
-		if (setHour != currentHour || setMinute != currentMinute || setSecond != currentSecond)
-		{
-			// A changed hour, minute or second field feeds back into timeOfDay, so either side can
-			// be edited.
-			timeOfDay = (currentHour * 3600f + currentMinute * 60f + currentSecond) / 86400f;
 		}
 
 		setTimeOfDay = timeOfDay;
@@ -224,13 +228,9 @@ public class EnvironmentModule : Component
 
 		if (setTimeOfYear != timeOfYear)
 		{
-			// The year is split into twelve equal parts here, while GetMonthAmount uses real month
-			// lengths, so the two mappings differ slightly.
-			currentMonth = (int)MathLib.Floor(timeOfYear * 12f) + 1;
+			ConvertValueToDate(out currentMonth, out currentDay, currentYear, timeOfYear);
 
 			setTimeOfYear = timeOfYear;
-
-			currentDay = (int)MathLib.Floor(((timeOfYear * 12f) - MathLib.Floor(timeOfYear * 12f)) * CaclulateDayMultiplier(currentMonth, currentYear)) + 1;
 		}
 
 		if (setMonth != currentMonth || setDay != currentDay)
@@ -410,12 +410,17 @@ public class EnvironmentModule : Component
 
 	void ConvertValueToDate(out int month, out int day, int testYear, float yearValue)
 	{
-		int cMonth, cDay;
+		int cMonth = 1, cDay;
 
-		// Same mapping as Update: 0.5 gives month 7, day 1.
-		cMonth = (int)MathLib.Floor(yearValue * 12f) + 1;
+		// The inverse of Init's year fraction, used by Update as well: the day of the year, rounded
+		// as the float fraction is not exact, counted through the real month lengths.
+		cDay = (int)MathLib.Round(yearValue * 365.25f);
 
-		cDay = (int)MathLib.Floor(((yearValue * 12f) - MathLib.Floor(yearValue * 12f)) * CaclulateDayMultiplier(cMonth, testYear)) + 1;
+		while (cMonth < 12 && cDay > CaclulateDayMultiplier(cMonth, testYear))
+		{
+			cDay -= (int)CaclulateDayMultiplier(cMonth, testYear);
+			cMonth++;
+		}
 
 		month = cMonth;
 		day = cDay;

@@ -67,6 +67,31 @@ public class CalendarTests : EngineTest
 		Assert.Equal(2682, date.japaneseImperialYear);
 	}
 
+	[Theory]
+	[InlineData(2023, 2, 27, "2023-02-28 2023-03-01 2023-03-02")]
+	[InlineData(2024, 2, 28, "2024-02-29 2024-03-01")]
+	[InlineData(2023, 12, 30, "2023-12-31 2024-01-01 2024-01-02")]
+	public void EachMidnightMovesTheDateByOneDay(int year, int month, int day, string expected)
+	{
+		EnvironmentModule env = world.env;
+		(env.currentYear, env.currentMonth, env.currentDay) = (year, month, day);
+		env.timeCurves = new Curve2d();
+		env.timeCurves.AddKey(0f, 1f);
+		env.timeCompression = 3600f * 60f;
+		env.autoTime = true;
+
+		// One hour a frame from noon: a midnight every 24 frames, each seen by the Japanese date.
+		string dates = $"{year:D4}-{month:D2}-{day:D2}";
+		for (int i = 0; i < 24 * expected.Split(' ').Length; i++)
+		{
+			Frames(1);
+			string seen = $"{env.currentYear:D4}-{env.currentMonth:D2}-{env.currentDay:D2}";
+			if (!dates.EndsWith(seen)) dates += " " + seen;
+		}
+
+		Assert.Equal($"{year:D4}-{month:D2}-{day:D2} {expected}", dates);
+	}
+
 	[Fact]
 	public void TheDateIsRecomputedOnlyWhenItChangesAndAnEmptyEraTableIsNoError()
 	{

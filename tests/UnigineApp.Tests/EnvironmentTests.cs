@@ -12,14 +12,19 @@ public class EnvironmentTests : EngineTest
 
 	public EnvironmentTests() { env = world.env; }
 
-	[Fact]
-	public void InitDerivesTheFractionsAndTheDateStays()
+	[Theory]
+	[InlineData(2023, 10, 1, 274)]
+	[InlineData(2024, 1, 10, 10)]
+	[InlineData(2024, 2, 29, 60)]
+	[InlineData(2023, 12, 31, 365)]
+	public void InitDerivesTheFractionsAndTheDateStays(int year, int month, int day, int dayOfYear)
 	{
+		(env.currentYear, env.currentMonth, env.currentDay) = (year, month, day);
 		Frames(10);
 
 		Assert.Equal(0.5f, env.timeOfDay, 4);
-		Assert.Equal(274f / 365.25f, env.timeOfYear, 4);
-		Assert.Equal((2023, 10, 1), (env.currentYear, env.currentMonth, env.currentDay));
+		Assert.Equal(dayOfYear / 365.25f, env.timeOfYear, 4);
+		Assert.Equal((year, month, day), (env.currentYear, env.currentMonth, env.currentDay));
 	}
 
 	[Fact]
@@ -37,6 +42,23 @@ public class EnvironmentTests : EngineTest
 		Assert.Equal((0, 10), (env.currentHour, env.currentMinute));
 		Assert.Equal((10, 2), (env.currentMonth, env.currentDay));
 		Assert.Equal(10f / 1440f, env.timeOfDay, 4);
+	}
+
+	[Fact]
+	public void AnHourTypedWhileTheClockRunsIsAppliedAndTheClockGoesOn()
+	{
+		env.timeCurves = new Curve2d();
+		env.timeCurves.AddKey(0f, 1f);
+		env.timeCompression = 600f;
+		env.autoTime = true;
+		Frames(1);
+
+		env.currentHour = 18;
+		Frames(1);
+		Assert.Equal((18, 0), (env.currentHour, env.currentMinute));
+
+		Frames(60);
+		Assert.Equal((18, 10), (env.currentHour, env.currentMinute));
 	}
 
 	[Fact]
@@ -69,16 +91,21 @@ public class EnvironmentTests : EngineTest
 		Assert.Equal(1f, world.postEnv.GetParameterFloat("NightFac"));
 	}
 
-	[Fact]
-	public void SunriseAndSunsetOverKyotoOnTheFirstOfOctober()
+	[Theory]
+	[InlineData(2023, 10, 1, 5f * 60 + 45, 6f * 60 + 5, 17f * 60 + 30, 17f * 60 + 50)]
+	[InlineData(2024, 12, 21, 7f * 60, 7f * 60 + 15, 16f * 60 + 40, 16f * 60 + 55)]
+	public void SunriseAndSunsetOverKyoto(int year, int month, int day, float riseFrom, float riseTo, float setFrom, float setTo)
 	{
+		(env.currentYear, env.currentMonth, env.currentDay) = (year, month, day);
 		Frames(1);
 
-		env.CalculateSunriseSunset(out float rise, out float set, 2023, env.timeOfYear);
-		env.CalculateSunriseSunset(out float riseAgain, out float setAgain, 2023, env.timeOfYear);
+		env.CalculateSunriseSunset(out float rise, out float set, year, env.timeOfYear);
+		CelestialCalculations probe = env.node.GetComponent<CelestialCalculations>();
+		Assert.Equal((month, day), (probe.m, probe.D));
+		env.CalculateSunriseSunset(out float riseAgain, out float setAgain, year, env.timeOfYear);
 
-		Assert.InRange(rise, 5.75f / 24f, (6f + 5f / 60f) / 24f);
-		Assert.InRange(set, 17.5f / 24f, (17f + 50f / 60f) / 24f);
+		Assert.InRange(rise * 1440f, riseFrom, riseTo);
+		Assert.InRange(set * 1440f, setFrom, setTo);
 		Assert.Equal((rise, set), (riseAgain, setAgain));
 	}
 
