@@ -34,7 +34,7 @@ public partial class Animator_Character : Component
 			quat targetRotation = quat.Look((dvec3)(target - wsTarget).normalize());
 
 			// slow rotation toward target. will check which direction is the shortest rotation for avoiding turnarounds
-			quat midpoint = quat.Slerp(node.Rotation, targetRotation, (Engine.IFps / (turnSmoothTime - 0.1f)) % 1.0f);
+			quat midpoint = quat.Slerp(node.Rotation, targetRotation, MathLib.Saturate(Engine.IFps / (turnSmoothTime - 0.1f)));
 
 			// mid point is the point in space that it returns the new rotation
 			node.SetRotation(quat.Look((dvec3)((midpoint * vec3.FORWARD).normalize())));
@@ -53,7 +53,7 @@ public partial class Animator_Character : Component
 				quat targetRotation = quat.Look((dvec3)(target - wsTarget).normalize());
 
 				// slow rotation toward target
-				node.SetRotation(quat.Slerp(node.Rotation, targetRotation, (Engine.IFps / (turnSmoothTime - 0.1f)) % 1.0f));
+				node.SetRotation(quat.Slerp(node.Rotation, targetRotation, MathLib.Saturate(Engine.IFps / (turnSmoothTime - 0.1f))));
 			}
 		}
 	}

@@ -210,11 +210,16 @@ public class CelestialCalculations : Component
 	// atan2(5, 0)  = PI / 2 // 
 	public float Atan2(float y, float x)
 	{
-		// For x < 0 the quadrant is corrected with ±PI according to the sign of y. When x is 0,
-		// y/x is infinite or NaN.
+		// For x < 0 the quadrant is corrected with ±PI according to the sign of y. When x is 0 the
+		// point lies on the Y axis: PI / 2 above, -PI / 2 below, and 0 at the origin.
 		if (x > 0) // 1 and 4 Quarters
 		{
 			return MathLib.Atan(y / x);
+		}
+
+		if (x == 0)
+		{
+			return y > 0 ? Unigine.Consts.PI / 2.0f : (y < 0 ? -Unigine.Consts.PI / 2.0f : 0.0f);
 		}
 
 		// 2 and 3 quarters

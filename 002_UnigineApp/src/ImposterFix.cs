@@ -15,7 +15,7 @@ public class ImposterFix : Component
 
             if (node.Scale.x < 1)
             {
-                width = node.Scale.z;
+                width = node.Scale.x;
             }
             else if (node.Scale.x > 1)
             {

@@ -13,6 +13,7 @@ public class Intersect_Interior : Component
 	private PhysicalTrigger trigger;
 	
 	private bool insideTrigger = false;
+	private int bodiesInside = 0;
 	
 	private float voxelStrength = 1.0f;
 	private float targetVoxelStrength = 1.0f;
@@ -75,6 +76,7 @@ public class Intersect_Interior : Component
 		// Entering uses the fade speed and leaving uses the grow speed, so fading out and
 		// returning can take different times.
 		voxelSpeed = occlusionFadeSpeed;
+		bodiesInside++;
 		insideTrigger = true;
 		
 		// Any body entering marks the interior as occupied, whether or not it carries an
@@ -93,7 +95,9 @@ public class Intersect_Interior : Component
 	void Trigger_Exit(Body body)
 	{
 		voxelSpeed = occlusionGrowSpeed;
-		insideTrigger = false;
+		// The interior stays occupied while another body is still inside.
+		bodiesInside--;
+		insideTrigger = bodiesInside > 0;
 		
 		var characterAnim = body.Object.GetComponent<Animator_Character>(true);
 		if(characterAnim != null)
@@ -105,11 +109,15 @@ public class Intersect_Interior : Component
 	}
 	
 	/// <summary>
-	/// Refreshes trigger contacts every physics step so enter and leave events keep firing.
+	/// Refreshes trigger contacts every physics step so enter and leave events keep firing; without
+	/// a trigger there is nothing to refresh.
 	/// </summary>
 	void UpdatePhysics()
 	{
-		trigger.UpdateContacts();
+		if(trigger != null)
+		{
+			trigger.UpdateContacts();
+		}
 	}
 	
 	/// <summary>

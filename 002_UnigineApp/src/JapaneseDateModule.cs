@@ -543,9 +543,9 @@ public class JapaneseDateModule : Component
 
 		//Rokuyo of the day info
 		rokuyoDay = new RokuyoDay();
-		// The rokuyo label is taken from the weekday index shifted by 2, wrapped to the length of
-		// rokuyoIndex.
-		tempValue = (tempValue + 2) % rokuyoIndex.Length;
+		// The rokuyo follows the lunar month and day: the first day of the first month takes entry 0
+		// (Sensho), each day the next entry, and each month starts one entry later.
+		tempValue = (currentLunarMonth + currentLunarDay - 2) % rokuyoIndex.Length;
 		rokuyoDay.rokuyoLabelEn = rokuyoIndex[tempValue].rokuyoLabelEn;
 		rokuyoDay.rokuyoLabelJp = rokuyoIndex[tempValue].rokuyoLabelJp;
 

@@ -52,7 +52,7 @@ public class CalendarTests : EngineTest
 		Assert.Equal("zodiac3", date.japaneseZodiac.zodiacLabelEn);
 		Assert.Equal("element3", date.japaneseElement.elementLabelEn);
 		Assert.Equal(("Reiwa", 5), (date.japaneseNengo.nengoLabelEn, date.japaneseNengoYear));
-		Assert.Equal("rokuyo2", date.rokuyoDay.rokuyoLabelEn);
+		Assert.Equal(("rokuyo0", 17), (date.rokuyoDay.rokuyoLabelEn, date.currentLunarDay));
 		Assert.Equal(new vec2(1, 22), date.lunarYearStartDate);
 	}
 

@@ -22,9 +22,13 @@ public class CharacterTests : EngineTest
 		interior.occlusionNode = Make<Object>("occlusion");
 		interior.positionNode = Make<NodeDummy>("probePosition", trigger);
 		interior.positionNode.Position = new dvec3(0, 0, 2);
+		Add<Intersect_Interior>(Make<NodeDummy>("notATrigger"));
+		Object visitor = Make<Object>("visitor");
+		new BodyRigid(visitor);
 		Frames(1);
 
 		character.WorldPosition = new dvec3(51, 1, 0);
+		visitor.WorldPosition = new dvec3(49, 0, 0);
 		Frames(120);
 		Assert.True(animator.isInInterior);
 		Assert.Same(interior, animator.interiors[0]);
@@ -35,6 +39,10 @@ public class CharacterTests : EngineTest
 		Frames(300);
 		Assert.False(animator.isInInterior);
 		Assert.Empty(animator.interiorObjects);
+		Assert.InRange(interior.occlusionNode.GetMaterial(0).GetParameterFloat("volume_density"), 0f, 0.1f);
+
+		visitor.WorldPosition = dvec3.ZERO;
+		Frames(300);
 		Assert.InRange(interior.occlusionNode.GetMaterial(0).GetParameterFloat("volume_density"), 0.9f, 1f);
 	}
 
@@ -156,11 +164,13 @@ public class CharacterTests : EngineTest
 		ObjectBillboards shrunk = Imposter(new vec3(2f, 1f, 0.5f));
 		ObjectBillboards tall = Imposter(new vec3(1.5f, 1f, 2f));
 		ObjectBillboards plain = Imposter(new vec3(1f, 1f, 1f));
+		ObjectBillboards narrow = Imposter(new vec3(0.5f, 1f, 1f));
 		Frames(1);
 
 		Assert.Equal((2f, 2f, 0f), (shrunk.GetWidth(0), shrunk.GetHeight(0), shrunk.GetBillboardPosition(0).z));
 		Assert.Equal((1.5f, 2f, -3f), (tall.GetWidth(0), tall.GetHeight(0), tall.GetBillboardPosition(0).z));
 		Assert.Equal((1f, 1f, 0f), (plain.GetWidth(0), plain.GetHeight(0), plain.GetBillboardPosition(0).z));
+		Assert.Equal((0.5f, 1f, 0f), (narrow.GetWidth(0), narrow.GetHeight(0), narrow.GetBillboardPosition(0).z));
 	}
 
 	static ObjectBillboards Imposter(vec3 scale)
