@@ -391,7 +391,7 @@ public partial class Animator_Character : Component
 
 			if( !useAIControl )
 			{ //only use controller input is no AI control is activated
-				if( controller.controllerType == Controller_Master.ControllerMode.Player ) { }
+				if( controller.controllerType == Controller_Master.ControllerMode.Player ) { moving = moveForward || moveBackward || moveRight || moveLeft; }
 			}
 			
 			if( moving )

@@ -82,13 +82,15 @@ public class CharacterTests : EngineTest
 		new MasterWorld();
 		Animator_Character animator = Add<Animator_Character>(Make<NodeDummy>("character"));
 		Frames(1);
-		animator.moving = true;
+		animator.moveForward = true;
 		Assert.Equal(3f, Speed(animator), 1);
 		animator.jogging = true;
 		Assert.Equal(5.5f, Speed(animator), 1);
 		animator.running = true;
 		animator.turbo = true;
 		Assert.Equal(130f, Speed(animator), 0);
+		animator.moveForward = false;
+		Assert.Equal(0f, Speed(animator), 1);
 
 		animator.useAIControl = true;
 		animator.ai_movement = true;
