@@ -346,30 +346,30 @@ public class EnvironmentModule : Component
 		float amount = 0f;
 
 		// The offsets below leave out February, whose length in currentYear is added to them.
-		float dayMultiplier = CaclulateDayMultiplier(2, currentYear);
+		float februaryDays = CalculateDaysInMonth(2, currentYear);
 
 		if (month == 2)
 			amount = 31f + 0f;
 		if (month == 3)
-			amount = 31f + dayMultiplier;
+			amount = 31f + februaryDays;
 		if (month == 4)
-			amount = 62f + dayMultiplier;
+			amount = 62f + februaryDays;
 		if (month == 5)
-			amount = 92f + dayMultiplier;
+			amount = 92f + februaryDays;
 		if (month == 6)
-			amount = 123f + dayMultiplier;
+			amount = 123f + februaryDays;
 		if (month == 7)
-			amount = 153f + dayMultiplier;
+			amount = 153f + februaryDays;
 		if (month == 8)
-			amount = 184f + dayMultiplier;
+			amount = 184f + februaryDays;
 		if (month == 9)
-			amount = 215f + dayMultiplier;
+			amount = 215f + februaryDays;
 		if (month == 10)
-			amount = 245f + dayMultiplier;
+			amount = 245f + februaryDays;
 		if (month == 11)
-			amount = 276f + dayMultiplier;
+			amount = 276f + februaryDays;
 		if (month == 12)
-			amount = 306f + dayMultiplier;
+			amount = 306f + februaryDays;
 
 		return amount;
 	}
@@ -384,28 +384,28 @@ public class EnvironmentModule : Component
 	/// <summary>
 	/// Days in the month; February has 29 days whenever the year divides by 4.
 	/// </summary>
-	float CaclulateDayMultiplier(int month, int year)
+	float CalculateDaysInMonth(int month, int year)
 	{
-		float dayMultiplier = 31f + 0f;
+		float daysInMonth = 31f + 0f;
 
 		if (month == 4 || month == 6 || month == 9 || month == 11)
 		{
-			dayMultiplier = 30f + 0f;
+			daysInMonth = 30f + 0f;
 		}
 
 		if (month == 2)
 		{
 			if (((float)year / 4f) - MathLib.Floor((float)year / 4f) == 0)
 			{
-				dayMultiplier = 29f + 0f;
+				daysInMonth = 29f + 0f;
 			}
 			else
 			{
-				dayMultiplier = 28f + 0f;
+				daysInMonth = 28f + 0f;
 			}
 		}
 
-		return dayMultiplier;
+		return daysInMonth;
 	}
 
 	void ConvertValueToDate(out int month, out int day, int testYear, float yearValue)
@@ -416,9 +416,9 @@ public class EnvironmentModule : Component
 		// as the float fraction is not exact, counted through the real month lengths.
 		cDay = (int)MathLib.Round(yearValue * 365.25f);
 
-		while (cMonth < 12 && cDay > CaclulateDayMultiplier(cMonth, testYear))
+		while (cMonth < 12 && cDay > CalculateDaysInMonth(cMonth, testYear))
 		{
-			cDay -= (int)CaclulateDayMultiplier(cMonth, testYear);
+			cDay -= (int)CalculateDaysInMonth(cMonth, testYear);
 			cMonth++;
 		}
 

@@ -41,9 +41,9 @@ public class GameAction : Component
 			case ActionType.UseDoor: 
 				// The door component is searched on this node and its children, and the action
 				// only triggers it when one is found.
-				GameAction_Door godObject = GetComponent<GameAction_Door>( node, true );
-				if( godObject != null )
-				{  godObject.startAction = true; }
+				GameAction_Door door = GetComponent<GameAction_Door>( node, true );
+				if( door != null )
+				{  door.startAction = true; }
 			break;
 				
 			default: break;

@@ -11,7 +11,7 @@ public class ImposterFix : Component
         {
             float width = 1;
             float height = 1;
-            float horz = 0f;
+            float zOffset = 0f;
 
             if (node.Scale.x < 1)
             {
@@ -33,17 +33,17 @@ public class ImposterFix : Component
                 height = node.Scale.z;
                 // A taller scale also shifts the billboard along z, for example z 2 and x 1.5 give
                 // offset minus 3.
-                horz = ((node.Scale.z) * node.Scale.x)*-1f;
+                zOffset = ((node.Scale.z) * node.Scale.x)*-1f;
             }
 
             // A scale that produces width and height 1 with no offset leaves the billboard
             // unchanged.
-            if (width != 1 || height != 1 || horz != 0f)
+            if (width != 1 || height != 1 || zOffset != 0f)
             {
                 billboardNode.SetWidth(0, width);
                 billboardNode.SetHeight(0, height);
 
-                billboardNode.SetBillboardPosition(0, new vec3(0f, 0f, horz));
+                billboardNode.SetBillboardPosition(0, new vec3(0f, 0f, zOffset));
             }
         }
     }
