@@ -31,7 +31,7 @@ public partial class Animator_Character : Component
 			// match heighth of orientation
 
 			// calculate rotation to target
-			quat targetRotation = quat.Look((dvec3)(target - wsTarget).normalize());
+			quat targetRotation = quat.Look((target - wsTarget).normalize());
 
 			// slow rotation toward target. will check which direction is the shortest rotation for avoiding turnarounds
 			quat midpoint = quat.Slerp(node.Rotation, targetRotation, MathLib.Saturate(Engine.IFps / (turnSmoothTime - 0.1f)));
@@ -50,7 +50,7 @@ public partial class Animator_Character : Component
 				// match heighth of orientation
 
 				// calculate rotation to target
-				quat targetRotation = quat.Look((dvec3)(target - wsTarget).normalize());
+				quat targetRotation = quat.Look((target - wsTarget).normalize());
 
 				// slow rotation toward target
 				node.SetRotation(quat.Slerp(node.Rotation, targetRotation, MathLib.Saturate(Engine.IFps / (turnSmoothTime - 0.1f))));

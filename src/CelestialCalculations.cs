@@ -192,11 +192,9 @@ public class CelestialCalculations : Component
 
 	public float Cbrt(float x)  // Calculates cube root
 	{
-		float Eccentric = 1.0f / 3.0f;
 		// Sign is applied separately because Pow of a negative base with a fractional exponent is
 		// not real. Example: Cbrt(-8) gives -2.
-		float cb_x = MathLib.Sign(x) * MathLib.Pow(MathLib.Abs(x), Eccentric);
-		return cb_x;
+		return MathLib.Sign(x) * MathLib.Pow(MathLib.Abs(x), 1.0f / 3.0f);
 	}
 
 	// Calculates the arctangent of y and x using the signs of the two to determine the quadrant of the result.

@@ -3,8 +3,6 @@ using System;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 
-using Unigine;
-
 [Component(PropertyGuid = "bf376826f08b75817f77570ed1303819cb3bc88a")]
 public class Controller_Master : Component
 {

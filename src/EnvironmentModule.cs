@@ -61,7 +61,7 @@ public class EnvironmentModule : Component
 		moonObjectLight = GetComponent<LightWorld>(moonObject);
 
 		// Day fraction from the clock: 18:00:00 gives 64800 / 86400 = 0.75.
-		timeOfDay = (currentHour * 3600f + currentMinute * 60f + currentSecond) / (float)86400f;
+		timeOfDay = (currentHour * 3600f + currentMinute * 60f + currentSecond) / 86400f;
 
 		float monthAmount = GetMonthAmount(currentMonth);
 		// Year fraction from days before the month plus the day: 1 October 2023 gives (245 + 28 +
@@ -303,9 +303,8 @@ public class EnvironmentModule : Component
 		float stellarHourRate = 15.000175f;
 
 		float stellar_time = - (calcComponent.UT * stellarHourRate) - (calcComponent.dstOffset * stellarHourRate);
-		float top2 = 360f;
 		// The fractional part of day / 365.25 turns the sky one full turn over a year.
-		float st2 = stellar_time - (top2 * MathLib.Abs((calcComponent.day / 365.25f) - MathLib.Floor(calcComponent.day / 365.25f))) - longitude + (calcComponent.tzOffset * stellarHourRate);
+		float st2 = stellar_time - (360f * MathLib.Abs((calcComponent.day / 365.25f) - MathLib.Floor(calcComponent.day / 365.25f))) - longitude + (calcComponent.tzOffset * stellarHourRate);
 
 		starCoords.z = -90f + latitude - 2f;
 		starCoords.y = 90f;
@@ -349,7 +348,7 @@ public class EnvironmentModule : Component
 		float februaryDays = CalculateDaysInMonth(2, currentYear);
 
 		if (month == 2)
-			amount = 31f + 0f;
+			amount = 31f;
 		if (month == 3)
 			amount = 31f + februaryDays;
 		if (month == 4)
@@ -386,22 +385,22 @@ public class EnvironmentModule : Component
 	/// </summary>
 	float CalculateDaysInMonth(int month, int year)
 	{
-		float daysInMonth = 31f + 0f;
+		float daysInMonth = 31f;
 
 		if (month == 4 || month == 6 || month == 9 || month == 11)
 		{
-			daysInMonth = 30f + 0f;
+			daysInMonth = 30f;
 		}
 
 		if (month == 2)
 		{
-			if (((float)year / 4f) - MathLib.Floor((float)year / 4f) == 0)
+			if ((year / 4f) - MathLib.Floor(year / 4f) == 0)
 			{
-				daysInMonth = 29f + 0f;
+				daysInMonth = 29f;
 			}
 			else
 			{
-				daysInMonth = 28f + 0f;
+				daysInMonth = 28f;
 			}
 		}
 
@@ -410,33 +409,24 @@ public class EnvironmentModule : Component
 
 	void ConvertValueToDate(out int month, out int day, int testYear, float yearValue)
 	{
-		int cMonth = 1, cDay;
+		month = 1;
 
 		// The inverse of Init's year fraction, used by Update as well: the day of the year, rounded
 		// as the float fraction is not exact, counted through the real month lengths.
-		cDay = (int)MathLib.Round(yearValue * 365.25f);
+		day = (int)MathLib.Round(yearValue * 365.25f);
 
-		while (cMonth < 12 && cDay > CalculateDaysInMonth(cMonth, testYear))
+		while (month < 12 && day > CalculateDaysInMonth(month, testYear))
 		{
-			cDay -= (int)CalculateDaysInMonth(cMonth, testYear);
-			cMonth++;
+			day -= (int)CalculateDaysInMonth(month, testYear);
+			month++;
 		}
-
-		month = cMonth;
-		day = cDay;
 	}
 
 	void ConvertValueToTime(out int hour, out int minute, out int second, float timeValue)
 	{
-		int cHour, cMinute, cSecond;
-
-		cHour = (int)MathLib.Floor(timeValue * 24f);
-		cMinute = (int)MathLib.Floor((timeValue * 24f - MathLib.Floor(timeValue * 24f)) * 60f);
-		cSecond = (int)(((timeValue * 24f - MathLib.Floor(timeValue * 24f)) * 60f - cMinute) * 60f);
-
-		hour = cHour;
-		minute = cMinute;
-		second = cSecond;
+		hour = (int)MathLib.Floor(timeValue * 24f);
+		minute = (int)MathLib.Floor((timeValue * 24f - MathLib.Floor(timeValue * 24f)) * 60f);
+		second = (int)(((timeValue * 24f - MathLib.Floor(timeValue * 24f)) * 60f - minute) * 60f);
 	}
 
 	/// <summary>
@@ -474,11 +464,9 @@ public class EnvironmentModule : Component
 			// Sunrise is looked for between 04:48 and 08:24.
 			while (timeCheck < 0.35f)
 			{
-				float stillTimeValue = timeCheck;
-
 				int hour = 0, minute = 0, second = 0;
 				
-				ConvertValueToTime(out hour, out minute, out second, stillTimeValue);
+				ConvertValueToTime(out hour, out minute, out second, timeCheck);
 
 				calcComponent.y = testYear;
 				calcComponent.m = sMonth;
@@ -523,11 +511,9 @@ public class EnvironmentModule : Component
 			
 			while (timeCheck < 0.87f)
 			{
-				float stillTimeValue = timeCheck;
-
 				int hour = 0, minute = 0, second = 0;
 				
-				ConvertValueToTime(out hour, out minute, out second, stillTimeValue);
+				ConvertValueToTime(out hour, out minute, out second, timeCheck);
 
 				calcComponent.y = testYear;
 				calcComponent.m = sMonth;

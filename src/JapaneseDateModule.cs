@@ -242,8 +242,6 @@ public class JapaneseDateModule : Component
 				}
 				else
 				{
-					int nextMonthValue = lunarMonthStartValues[i + 1];
-					
 					if(currentLunarDayCount >= lunarMonthStartValues[i] && currentLunarDayCount < lunarMonthStartValues[i + 1])
 					{
 						currentLunarMonth = i + 1;

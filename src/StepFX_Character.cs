@@ -150,7 +150,7 @@ public class StepFX_Character : Component
 
 						// Picks a random clip; when it repeats the last clip played it moves to the
 						// next clip, wrapping to 0, so the same clip never plays twice in a row.
-						int clipIdx = (int)MathLib.RandInt( 0, stepFX.stepObjects[stepSoundOption].audioclips.Length-1 );
+						int clipIdx = MathLib.RandInt( 0, stepFX.stepObjects[stepSoundOption].audioclips.Length-1 );
 						
 						if( clipIdx == stepSoundLastIdx ) 
 						{ 
